@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class DestroyPrefabScript : MonoBehaviour {
+
+	public void DestoryPrefab() {
+		Destroy(gameObject);
+	}
+}

@@ -1,0 +1,84 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UniRx;
+
+public class ResultPopScript : MonoBehaviour {
+	private MainManager _mm;
+
+	[SerializeField]
+	private GameObject _dummy;
+
+	[SerializeField]
+	private GameObject _scoreObj;
+
+	[SerializeField]
+	private GameObject _rankText;
+
+	[SerializeField]
+	private GameObject _retryObj;
+
+	[SerializeField]
+	private GameObject _highScore;
+
+	void Start () {
+		SoundManager.Instance.PlaySE("result2", 1.0f);
+
+		_mm = GameObject.Find("Manager").gameObject.GetComponent<MainManager>();
+		Observable.Timer(System.TimeSpan.FromSeconds(1.5)).Subscribe(_ => {
+			GameObject.Find("AdfurikunUtility").gameObject.GetComponent<AdfurikunManager>().ShowAdfurikunIntersAd(0, string.Empty);
+		});
+	}
+
+	public void Init(float s) {
+		_scoreObj.GetComponent<Text>().text = s.ToString("F2");
+
+		if (0 >= GameData.Instance.LifePoint) {
+			_retryObj.GetComponent<Button>().interactable = false;
+			_retryObj.GetComponent<Image>().color = Color.gray;
+		}
+
+		JudgeHighScore(s);
+	}
+
+	void JudgeHighScore(float s) {
+		if (GameData.Instance.HighScore > s) {
+			return;
+		}
+
+		GameData.Instance.HighScore = s;
+
+		Observable.Timer(System.TimeSpan.FromSeconds(1.5)).Subscribe(_ => {
+			_highScore.SetActive(true);
+		});
+
+		Observable.Timer(System.TimeSpan.FromSeconds(1.5)).Subscribe(_ => {
+			SoundManager.Instance.PlaySE("highscore", 1.0f);
+		});
+	}
+
+	public void OnRetry() {
+		_mm.InitGameStart();
+		SoundManager.Instance.PlaySE("decision1", 1.0f);
+		SoundManager.Instance.PlayBGM("field_on", 1.0f);
+		DestroyObj();
+	}
+
+	public void OnTitle() {
+		_mm.InitGameStart();
+		GameObject prefabTop = Instantiate(Resources.Load<GameObject>("Prefabs/UI/TitlePop"),
+										   Vector3.zero,
+										   Quaternion.identity) as GameObject;
+		prefabTop.transform.SetParent(GameObject.Find("TitleCanvas").gameObject.transform, false);
+		prefabTop.name = "TitlePop";
+		OnClose();
+	}
+
+	public void OnClose() {
+		SoundManager.Instance.PlaySE("cancel2", 1.0f);
+		DestroyObj();
+	}
+
+	public void DestroyObj() {
+		Destroy(gameObject);
+	}
+}
