@@ -22,7 +22,7 @@ public class ConfigScript : BasePopScript {
 			transform.Find("Contents/SE/Btn").gameObject.GetComponent<Text>().text = "OFF";
 		}
 
-		if (null != GameObject.Find("TitlePrefab")) {
+		if (null != GameObject.Find("TitlePop")) {
 			_backTitleObj.GetComponent<Image>().color = Color.gray;
 			_backTitleObj.GetComponent<Button>().interactable = false;
 		}

@@ -1,0 +1,3 @@
+public class define {
+	public const string SYROREL_TWITTER_URL = "https://twitter.com/syrorel";
+}
