@@ -27,6 +27,7 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			GameObject g = ((GameObject)original).build();
+			g.name += "(Clone)";
 			g.transform.position = position;
 			g.transform.rotation = rotation;
 			return g;
@@ -78,6 +79,7 @@ namespace UnityEngine
 
 		public Component AddComponent(Type type)
 		{
+			if (type == typeof(Rigidbody2D) && null != GetComponent<Rigidbody2D>()) return null;
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
 			components.Add(c);

@@ -29,7 +29,7 @@ namespace UnityEngine.UI
 	public class Image : Graphic
 	{
 		public Sprite sprite;
-		protected override string State() => $"Image {sprite?.name} {color}";
+		protected override string State() => "Image " + (null != sprite ? sprite.name + " " : "") + color;
 	}
 
 	public class Text : Graphic
