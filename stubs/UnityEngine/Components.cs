@@ -59,7 +59,7 @@ namespace UnityEngine
 		protected override string State() => $"Animator speed={speed} state={state}" + string.Concat(bools.Select(b => $" {b.Key}={b.Value}"));
 	}
 
-	public enum ForceMode2D { Force, Impulse }
+	public enum ForceMode2D { Force }
 
 	public class Rigidbody2D : Component
 	{
