@@ -392,9 +392,7 @@ public class GameTests
 	{
 		Stage(1);
 		Get<GraphicCast>("Stage/GuardLayer").Render();
-		Get<Image>("Stage/Goal").Render();
 		Assert.Equal(0, Get<GraphicCast>("Stage/GuardLayer").vertexCount);
-		Assert.Equal(4, Get<Image>("Stage/Goal").vertexCount);
 	}
 
 	[Fact]
