@@ -49,11 +49,11 @@ public class ResultPopScript : MonoBehaviour {
 
 		Observable.Timer(System.TimeSpan.FromSeconds(1.5)).Subscribe(_ => {
 			_highScore.SetActive(true);
-		});
+		}).AddTo(this);
 
 		Observable.Timer(System.TimeSpan.FromSeconds(1.5)).Subscribe(_ => {
 			SoundManager.Instance.PlaySE("highscore", 1.0f);
-		});
+		}).AddTo(this);
 	}
 
 	public void OnRetry() {

@@ -16,7 +16,7 @@ public class SetAtlasSprite{
 	/// <param name="isNativeSize">if set to <c>true</c> is set to NativeSize.</param>
 	public static bool SetSprite(GameObject obj, string atlasName, string spriteName, bool isNativeSize = false)
     {
-		if(Resources.LoadAll<Sprite>("Sprites/" + atlasName) == null)
+		if(0 == Resources.LoadAll<Sprite>("Sprites/" + atlasName).Length)
         {
             Debug.LogError("Atlas nothig:" + atlasName);
             return false;

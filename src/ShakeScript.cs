@@ -18,6 +18,10 @@ public class ShakeScript : MonoBehaviour {
 				originRotation.z + Random.Range (-shake_intensity, shake_intensity) * .2f,
 				originRotation.w + Random.Range (-shake_intensity, shake_intensity) * .2f);
 			shake_intensity -= shake_decay;
+			if (shake_intensity <= 0) {
+				transform.GetComponent<RectTransform> ().position = originPosition;
+				transform.GetComponent<RectTransform> ().rotation = originRotation;
+			}
 		}
 	}
 

@@ -1,5 +1,5 @@
 /*
- * Stand-in for the UniRx plug-in (not served on NuGet): Observable.Timer and Subscribe(Action<T>).
+ * Stand-in for the UniRx plug-in (not served on NuGet): Observable.Timer, Subscribe(Action<T>) and AddTo(Component).
  * A timer fires once, on the engine's loop, through a hidden MonoBehaviour's coroutine.
  */
 using System;
@@ -35,6 +35,22 @@ namespace UniRx
 	public static class ObservableExtensions
 	{
 		public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext) => source.Subscribe(new ActionObserver<T>(onNext));
+	}
+
+	public static class DisposableExtensions
+	{
+		// Disposes the subscription once the component's object is destroyed.
+		public static T AddTo<T>(this T disposable, Component component) where T : IDisposable
+		{
+			MainThreadDispatcher.Instance.StartCoroutine(DisposeOnDestroy(disposable, component));
+			return disposable;
+		}
+
+		static IEnumerator DisposeOnDestroy(IDisposable disposable, Component component)
+		{
+			while (null != component) yield return null;
+			disposable.Dispose();
+		}
 	}
 
 	class ActionObserver<T> : IObserver<T>, IDisposable
