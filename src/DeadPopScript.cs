@@ -15,7 +15,7 @@ public class DeadPopScript : MonoBehaviour {
 	private GameObject _highScore;
 
 	void Start () {
-		_mm = GameObject.Find("Manager").gameObject.GetComponent<MainManager>();
+		_mm = GameObject.Find("Manager").GetComponent<MainManager>();
 	}
 
 	public void Init(float s) {
@@ -40,7 +40,7 @@ public class DeadPopScript : MonoBehaviour {
 		GameObject prefabTop = Instantiate(Resources.Load<GameObject>("Prefabs/UI/TitlePop"),
 			Vector3.zero,
 			Quaternion.identity) as GameObject;
-		prefabTop.transform.SetParent(GameObject.Find("TitleCanvas").gameObject.transform, false);
+		prefabTop.transform.SetParent(GameObject.Find("TitleCanvas").transform, false);
 		prefabTop.name = "TitlePop";
 		OnClose();
 	}

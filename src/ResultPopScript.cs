@@ -23,9 +23,9 @@ public class ResultPopScript : MonoBehaviour {
 	void Start () {
 		SoundManager.Instance.PlaySE("result2", 1.0f);
 
-		_mm = GameObject.Find("Manager").gameObject.GetComponent<MainManager>();
+		_mm = GameObject.Find("Manager").GetComponent<MainManager>();
 		Observable.Timer(System.TimeSpan.FromSeconds(1.5)).Subscribe(_ => {
-			GameObject.Find("AdfurikunUtility").gameObject.GetComponent<AdfurikunManager>().ShowAdfurikunIntersAd(0, string.Empty);
+			GameObject.Find("AdfurikunUtility").GetComponent<AdfurikunManager>().ShowAdfurikunIntersAd(0, string.Empty);
 		});
 	}
 
@@ -68,7 +68,7 @@ public class ResultPopScript : MonoBehaviour {
 		GameObject prefabTop = Instantiate(Resources.Load<GameObject>("Prefabs/UI/TitlePop"),
 										   Vector3.zero,
 										   Quaternion.identity) as GameObject;
-		prefabTop.transform.SetParent(GameObject.Find("TitleCanvas").gameObject.transform, false);
+		prefabTop.transform.SetParent(GameObject.Find("TitleCanvas").transform, false);
 		prefabTop.name = "TitlePop";
 		OnClose();
 	}

@@ -10,7 +10,7 @@ public class SplashScript : MonoBehaviour {
 		GameObject prefabTop = Instantiate(Resources.Load<GameObject>("Prefabs/UI/TitlePop"),
 										   Vector3.zero,
 										   Quaternion.identity) as GameObject;
-		prefabTop.transform.SetParent(GameObject.Find("TitleCanvas").gameObject.transform, false);
+		prefabTop.transform.SetParent(GameObject.Find("TitleCanvas").transform, false);
 		prefabTop.name = "TitlePop";
 		Destroy(gameObject);
 	}

@@ -16,13 +16,13 @@ public class TitleScript : MonoBehaviour {
 		GameObject transparentPrefab = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN"),
 			Vector3.zero,
 			Quaternion.identity) as GameObject;
-		transparentPrefab.transform.SetParent(GameObject.Find("TitleCanvas").gameObject.transform, false);
+		transparentPrefab.transform.SetParent(GameObject.Find("TitleCanvas").transform, false);
 
 		Observable.Timer(System.TimeSpan.FromSeconds(1.5)).Subscribe(_ => {
 			transform.FindChild("Start").gameObject.GetComponent<Button>().enabled = true;
 		});
 
-		dropContainer = GameObject.Find("DropContainer").gameObject;
+		dropContainer = GameObject.Find("DropContainer");
 
 
 		_sm = GameObject.Find("Manager").GetComponent<SelectManager>();
@@ -42,13 +42,11 @@ public class TitleScript : MonoBehaviour {
 		GameObject prefabTop = Instantiate(Resources.Load<GameObject>("Prefabs/UI/CreditPop"),
 			Vector3.zero,
 			Quaternion.identity) as GameObject;
-		prefabTop.transform.SetParent(GameObject.Find("TitleCanvas").gameObject.transform, false);
+		prefabTop.transform.SetParent(GameObject.Find("TitleCanvas").transform, false);
 	}
 
 	public void OnGame() {
-		var url = string.Empty;
-		url = "market://details?id=selvaVel.app.drop";
-		Application.OpenURL(url);
+		Application.OpenURL("market://details?id=selvaVel.app.drop");
 	}
 
 	public void OnStart() {
@@ -58,7 +56,7 @@ public class TitleScript : MonoBehaviour {
 		var TransparentPrefab = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_OUT"),
 											 Vector3.zero,
 											 Quaternion.identity) as GameObject;
-		TransparentPrefab.transform.SetParent(GameObject.Find("TitleCanvas").gameObject.transform, false);
+		TransparentPrefab.transform.SetParent(GameObject.Find("TitleCanvas").transform, false);
 
 		Observable.Timer(System.TimeSpan.FromSeconds(1)).Subscribe(_ => {
 			// フィールドへ遷移
@@ -75,7 +73,7 @@ public class TitleScript : MonoBehaviour {
 	}
 
 	public void OnMovie() {
-		GameObject.Find("AdfurikunMovieManager").gameObject.GetComponent<AdfurikunMovieManager>().PlayAdfurikunMovieReward(0);
+		GameObject.Find("AdfurikunMovieManager").GetComponent<AdfurikunMovieManager>().PlayAdfurikunMovieReward(0);
 	}
 
 	IEnumerator CoroutineDropPoppo(float t) {

@@ -22,7 +22,7 @@ public class UIManager : MonoBehaviour {
 		GameObject prefab = Instantiate(Resources.Load<GameObject>(path),
 			Vector3.zero,
 			Quaternion.identity) as GameObject;
-		prefab.transform.SetParent(GameObject.Find("TitleCanvas").gameObject.transform, false);
+		prefab.transform.SetParent(GameObject.Find("TitleCanvas").transform, false);
 		prefab.name = popName;
 		return prefab;
 	}
