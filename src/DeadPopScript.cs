@@ -18,7 +18,7 @@ public class DeadPopScript : MonoBehaviour {
 		_mm = GameObject.Find("Manager").GetComponent<MainManager>();
 	}
 
-	public void Init(float s) {
+	public void Init(float score) {
 		if (0 >= GameData.Instance.LifePoint) {
 			_retryObj.GetComponent<Button>().interactable = false;
 			_retryObj.GetComponent<Image>().color = Color.gray;

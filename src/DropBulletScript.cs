@@ -64,8 +64,8 @@ public class DropBulletScript : MonoBehaviour {
 			prefab.transform.localPosition = bulletInitPosition;
 
 			if (0 != offsetX) {
-				float xx = UnityEngine.Random.Range(offsetX * -1, offsetX);
-				prefab.transform.localPosition = new Vector2(xx, prefab.transform.localPosition.y);
+				float x = UnityEngine.Random.Range(offsetX * -1, offsetX);
+				prefab.transform.localPosition = new Vector2(x, prefab.transform.localPosition.y);
 			}
 			prefab.transform.localScale = new Vector3(doubleValue, doubleValue, 1.0f);
 			prefab.transform.SetParent(this.gameObject.transform, false);

@@ -29,23 +29,23 @@ public class ResultPopScript : MonoBehaviour {
 		});
 	}
 
-	public void Init(float s) {
-		_scoreObj.GetComponent<Text>().text = s.ToString("F2");
+	public void Init(float score) {
+		_scoreObj.GetComponent<Text>().text = score.ToString("F2");
 
 		if (0 >= GameData.Instance.LifePoint) {
 			_retryObj.GetComponent<Button>().interactable = false;
 			_retryObj.GetComponent<Image>().color = Color.gray;
 		}
 
-		JudgeHighScore(s);
+		JudgeHighScore(score);
 	}
 
-	void JudgeHighScore(float s) {
-		if (GameData.Instance.HighScore > s) {
+	void JudgeHighScore(float score) {
+		if (GameData.Instance.HighScore > score) {
 			return;
 		}
 
-		GameData.Instance.HighScore = s;
+		GameData.Instance.HighScore = score;
 
 		Observable.Timer(System.TimeSpan.FromSeconds(1.5)).Subscribe(_ => {
 			_highScore.SetActive(true);

@@ -22,9 +22,9 @@ public class SetAtlasSprite{
             return false;
         }
         // The atlas is loaded again here for the actual search.
-        var _sprite = Resources.LoadAll<Sprite>("Sprites/" + atlasName);
-        var _answer = System.Array.Find<Sprite>(_sprite, sprite => sprite.name.Equals(spriteName));
-        if(null == _answer)
+        var sprites = Resources.LoadAll<Sprite>("Sprites/" + atlasName);
+        var found = System.Array.Find<Sprite>(sprites, sprite => sprite.name.Equals(spriteName));
+        if(null == found)
         {
             // For atlases whose name contains "ItemAtlas1", a missing sprite fails silently but
             // still returns false.
@@ -38,12 +38,12 @@ public class SetAtlasSprite{
         if(isNativeSize)
         {
             // The size comes from the sprite's rect, e.g. a 64×32 sprite gives sizeDelta (64, 32).
-            obj.GetComponent<RectTransform>().sizeDelta = new Vector2(_answer.rect.width, _answer.rect.height);
-			obj.GetComponent<Image>().sprite = _answer;
+            obj.GetComponent<RectTransform>().sizeDelta = new Vector2(found.rect.width, found.rect.height);
+			obj.GetComponent<Image>().sprite = found;
         }
 		// The sprite is assigned here in both cases, so the native-size branch only adds the
 		// resize.
-		obj.GetComponent<Image>().sprite = System.Array.Find<Sprite>(_sprite, sprite => sprite.name.Equals(spriteName));
+		obj.GetComponent<Image>().sprite = System.Array.Find<Sprite>(sprites, sprite => sprite.name.Equals(spriteName));
         return true;
     }
 }

@@ -53,10 +53,10 @@ public class TitleScript : MonoBehaviour {
 		SoundManager.Instance.PlaySE("countdown", 1.0f);
 		SoundManager.Instance.PlayBGM("field_on", 1.0f);
 
-		var TransparentPrefab = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_OUT"),
+		var transparentPrefab = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_OUT"),
 											 Vector3.zero,
 											 Quaternion.identity) as GameObject;
-		TransparentPrefab.transform.SetParent(GameObject.Find("TitleCanvas").transform, false);
+		transparentPrefab.transform.SetParent(GameObject.Find("TitleCanvas").transform, false);
 
 		Observable.Timer(System.TimeSpan.FromSeconds(1)).Subscribe(_ => {
 			// フィールドへ遷移
@@ -64,7 +64,7 @@ public class TitleScript : MonoBehaviour {
 		});
 
 		Observable.Timer(System.TimeSpan.FromSeconds(1)).Subscribe(_ => {
-			Destroy(TransparentPrefab);
+			Destroy(transparentPrefab);
 		});
 
 		Observable.Timer(System.TimeSpan.FromSeconds(1)).Subscribe(_ => {

@@ -114,12 +114,12 @@ public class TutorialScript : MonoBehaviour {
         }
     }
 
-    public void OnArrow(string s)
+    public void OnArrow(string direction)
     {
         Debug.Log("tap arrow");
         // Any value other than "Next" goes back one page; staying within 1..maxPage depends on
         // InitArrow hiding Prev on page 1 and Next on the last page.
-        if (s.Equals("Next"))
+        if (direction.Equals("Next"))
         {
             nowPage += 1;
         }
