@@ -43,7 +43,7 @@ public class SetAtlasSprite{
         }
 		// The sprite is assigned here in both cases, so the native-size branch only adds the
 		// resize.
-		obj.GetComponent<Image>().sprite = System.Array.Find<Sprite>(sprites, sprite => sprite.name.Equals(spriteName));
+		obj.GetComponent<Image>().sprite = found;
         return true;
     }
 }
